@@ -8,12 +8,12 @@ public static class PlayerPrefExtend
 	{
 		// Stored as hex strings so values beyond int range survive PlayerPrefs; key prefixes keep
 		// types apart.
-		PlayerPrefs.SetString("BigInteger_"+key, value.ToHexString());
+		PlayerPrefs.SetString("BigInteger_"+key, value.ToString("x"));
 	}
 	
 	public static BigInteger GetBigInteger(string key, BigInteger defaultValue)
 	{
-		return new BigInteger(PlayerPrefs.GetString("BigInteger_"+key, defaultValue.ToHexString()), 16);
+		return BigInteger.Parse(PlayerPrefs.GetString("BigInteger_"+key, defaultValue.ToString("x")), NumberStyles.HexNumber);
 	}
 	
 	public static void SetULong(string key, ulong value)

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using Utl;
 
 /// <summary>
 /// Bug that randomly curls up on collision and occasionally sheds a shell.
