@@ -30,8 +30,6 @@ namespace UnityEngine
         bool started, paused;
         float startTime, pausedAt;
 
-        // A clone made by Instantiate starts silent, as in Unity.
-        void Awake() { started = false; paused = false; }
         void OnEnable() { if (playOnAwake) Play(); }
         void OnDisable() { Stop(); }
 
@@ -101,8 +99,8 @@ namespace UnityEngine
         public bool playOnAwake = true;
         bool playing;
 
-        void Awake() { playing = false; }
-        void OnEnable() { if (playOnAwake) Play(); }
+        // Awake, not OnEnable: the engine sends OnEnable to Behaviours only.
+        void Awake() { if (playOnAwake) Play(); }
 
         public void Play() { playing = true; }
         public void Stop() { playing = false; }
@@ -116,29 +114,31 @@ namespace UnityEngine
         public string sortingLayerName = "Default";
         public int sortingOrder;
 
+        // Instantiate skips readonly fields, so a clone has its own token and makes its own material copy.
+        readonly object token = new object();
         Material material_;
-        Renderer materialOwner; // the renderer material_ was made for; a clone gets its own copy
+        object materialFor; // token of the renderer material_ was made for
 
         /// <summary>Like Unity, the first get makes this renderer its own copy of the material.</summary>
         public Material material
         {
             get
             {
-                if (material_ == null || materialOwner != this)
+                if (material_ == null || materialFor != token)
                 {
                     material_ = material_ == null ? new Material()
                         : new Material { name = material_.name + " (Instance)", color = material_.color };
-                    materialOwner = this;
+                    materialFor = token;
                 }
                 return material_;
             }
-            set { material_ = value; materialOwner = this; }
+            set { material_ = value; materialFor = token; }
         }
 
         public Material sharedMaterial
         {
             get { return material_; }
-            set { material_ = value; materialOwner = null; }
+            set { material_ = value; materialFor = null; }
         }
     }
 

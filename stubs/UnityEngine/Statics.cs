@@ -168,10 +168,9 @@ namespace UnityEngine
 
         internal static void BeginFrame() { labels.Clear(); }
 
-        /// <summary>The click and slider value are used up by a pass in which some OnGUI ran.</summary>
-        internal static void EndFrame(bool anyOnGUIRan = true)
+        /// <summary>The click and slider value last one OnGUI pass.</summary>
+        internal static void EndFrame()
         {
-            if (!anyOnGUIRan) return;
             clicked = null;
             slider = null;
         }
