@@ -19,7 +19,7 @@ namespace UnityEngine
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public static implicit operator bool(Object o) { return !IsNull(o); }
-        public override bool Equals(object o) { return o is Object other ? this == other : o == null && IsNull(this); }
+        public override bool Equals(object o) { return ReferenceEquals(this, o) || o == null && IsNull(this); }
         public override int GetHashCode() { return base.GetHashCode(); }
         public override string ToString() { return name; }
 
@@ -98,13 +98,14 @@ namespace UnityEngine
         public Component GetComponent(Type type) { return components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c)); }
         public T GetComponent<T>() { return components.Where(c => !c.destroyed).OfType<T>().FirstOrDefault(); }
         public T[] GetComponents<T>() { return components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
+        /// <summary>This object's own component first, then those of its active children, depth first.</summary>
         public T GetComponentInChildren<T>()
         {
-            if (!activeInHierarchy) return default(T);
             var own = GetComponent<T>();
             if (own != null) return own;
             foreach (var child in transform.children)
             {
+                if (!child.gameObject.activeSelfValue) continue;
                 var found = child.gameObject.GetComponentInChildren<T>();
                 if (found != null) return found;
             }

@@ -65,12 +65,19 @@ namespace UnityEngine
                 foreach (var g in Subtree(child.gameObject)) yield return g;
         }
 
+        /// <summary>Whether g is active as far up as go, go itself left out.</summary>
+        static bool ActiveBelow(GameObject g, GameObject go)
+        {
+            for (var t = g.transform; t != go.transform; t = t.parent) if (!t.gameObject.activeSelfValue) return false;
+            return true;
+        }
+
         internal static void ActivationChanged(GameObject go, bool nowActive)
         {
             if (go.template || building != null) return;
             foreach (var g in Subtree(go))
             {
-                if (g != go && !g.activeSelfValue) continue;
+                if (!ActiveBelow(g, go)) continue;
                 foreach (var c in g.components.ToList())
                 {
                     if (nowActive)
@@ -109,8 +116,8 @@ namespace UnityEngine
             }
             catch (TargetInvocationException e)
             {
-                System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                throw;
+                LogException(e.InnerException);
+                return null;
             }
         }
 
@@ -145,9 +152,19 @@ namespace UnityEngine
             return co;
         }
 
+        /// <summary>As in Unity, an exception in a script is logged and the frame goes on.</summary>
+        static void LogException(Exception e)
+        {
+            var at = (e.StackTrace ?? "").Split('\n').FirstOrDefault()?.Trim();
+            Debug.LogError(e.GetType().Name + ": " + e.Message + " " + at);
+        }
+
         static void Advance(Coroutine co)
         {
-            if (!co.routine.MoveNext()) { co.done = true; return; }
+            bool more;
+            try { more = co.routine.MoveNext(); }
+            catch (Exception e) { LogException(e); more = false; }
+            if (!more) { co.done = true; return; }
             co.resumeTime = co.routine.Current is WaitForSeconds w ? Time.time + w.seconds : 0f;
         }
 
@@ -155,7 +172,7 @@ namespace UnityEngine
         internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
         {
             var source = original as GameObject ?? ((Component)original).gameObject;
-            var map = new Dictionary<object, object>();
+            var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             var copy = Clone(source, map);
             copy.name = source.name + "(Clone)";
             copy.transform.localScale = source.transform.localScale;
@@ -197,6 +214,7 @@ namespace UnityEngine
         static void CopyFields(Component from, Component to, Dictionary<object, object> map)
         {
             bool builtIn = from.GetType().Assembly == typeof(Engine).Assembly;
+            if (from is Behaviour b) ((Behaviour)to).enabledValue = b.enabledValue;
             for (var t = from.GetType(); t != typeof(Component) && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
