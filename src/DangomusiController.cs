@@ -637,8 +637,10 @@ public class DangomusiController : MonoBehaviour
         state_ = State.Dango;
         scale_synchronise_flag = false;
         transform.localScale = new Vector3(1, 1, 1);
-        // OnRounded is called without a null check, unlike the other calls.
-        OnRounded();
+        if (OnRounded != null)
+        {
+            OnRounded();
+        }
 
         main_mode_controller_.StopLifeTimeDecrease();
         int button_push_count = 0;
