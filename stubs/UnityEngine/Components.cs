@@ -97,15 +97,19 @@ namespace UnityEngine
     {
         public Color startColor = Color.white;
         public bool playOnAwake = true;
+        // A system that does not loop stops by itself duration seconds after Play.
+        public bool loop = true;
+        public float duration = 5f;
         bool playing;
+        float playTime;
 
         // Awake, not OnEnable: the engine sends OnEnable to Behaviours only.
         void Awake() { if (playOnAwake) Play(); }
 
-        public void Play() { playing = true; }
+        public void Play() { playing = true; playTime = Time.time; }
         public void Stop() { playing = false; }
-        public bool isPlaying { get { return playing; } }
-        public int particleCount { get { return playing ? 1 : 0; } }
+        public bool isPlaying { get { return playing && (loop || Time.time - playTime < duration); } }
+        public int particleCount { get { return isPlaying ? 1 : 0; } }
     }
 
     public class Renderer : Component

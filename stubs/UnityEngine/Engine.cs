@@ -342,7 +342,8 @@ namespace UnityEngine
         internal static void Step()
         {
             frame++;
-            if (frame > 1) Time.time += Time.deltaTime;
+            // Counted from the frame number, so that no rounding piles up over a long run.
+            Time.time = (float)((frame - 1) / 60.0);
             Input.BeginFrame();
             EachEnabled("FixedUpdate");
             Physics2D.Step(Time.deltaTime);
