@@ -5,49 +5,20 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    static GameObject TitleObj(string name, GameObject parent = null)
-    {
-        var go = new GameObject(name);
-        if (parent != null) go.transform.SetParent(parent.transform, false);
-        return go;
-    }
-
-    static AudioSource TitleSound(GameObject go, string clip)
-    {
-        var a = go.AddComponent<AudioSource>();
-        a.clip = AudioClip.Create(clip, 44100, 1, 44100, false);
-        return a;
-    }
-
-    static GameObject FadeCameraObj()
-    {
-        var go = TitleObj("FadeCamera");
-        go.AddComponent<Camera>();
-        go.AddComponent<FadeCamera>();
-        return go;
-    }
-
-    static Text TitleText(string name, string text)
-    {
-        var t = TitleObj(name).AddComponent<Text>();
-        t.text = text;
-        return t;
-    }
-
     static void Title()
     {
         FadeCameraObj();
 
-        var area = TitleObj("OuterArea");
+        var area = Obj("OuterArea");
         var poly = area.AddComponent<PolygonCollider2D>();
         poly.isTrigger = true;
         poly.points = new[] { new Vector2(-30, -30), new Vector2(30, -30), new Vector2(30, 30), new Vector2(-30, 30) };
         area.AddComponent<OuterArea>();
 
-        var main = TitleObj("MainCamera").AddComponent<Camera>();
+        var main = Obj("MainCamera").AddComponent<Camera>();
         main.transform.position = new Vector3(0, 0, -10);
-        var ui = TitleObj("UICamera").AddComponent<Camera>();
-        var back = TitleObj("BackCamera");
+        var ui = Obj("UICamera").AddComponent<Camera>();
+        var back = Obj("BackCamera");
         back.AddComponent<Camera>();
         var orbit = back.AddComponent<MoveTargetCamera>();
         orbit.target = area.transform;
@@ -58,7 +29,7 @@ public static partial class Scenes
         back.AddComponent<TitleCameraController>();
 
         var kara = Host.Prefab("Kara");
-        TitleSound(kara, "kara").playOnAwake = true;
+        Sound(kara, "kara").playOnAwake = true;
         kara.AddComponent<DestroyOnTime>().survive_time = 20;
         GameObject Bug(string name, float mass)
         {
@@ -66,54 +37,54 @@ public static partial class Scenes
             p.AddComponent<Rigidbody2D>().mass = mass;
             var bug = p.AddComponent<TitleDangomusi>();
             bug.karaPrefab = kara;
-            bug.buruburuSE = TitleSound(p, "buruburu");
+            bug.buruburuSE = Sound(p, "buruburu");
             bug.buruburuSE.loop = true;
             var notice = p.AddComponent<CollideIdentiferByTag>();
             notice.collideTag = "Player";
             notice.messageName = "OnNoticed";
             foreach (var body in new[] { "RoundBody", "NormlBody" })
             {
-                var b = TitleObj(body, p);
-                TitleSound(b, body);
+                var b = Obj(body, p);
+                Sound(b, body);
                 b.AddComponent<CircleCollider2D>().radius = 0.5f;
             }
             return p;
         }
 
-        var fpd = TitleObj("FirstPersonDangomusi");
+        var fpd = Obj("FirstPersonDangomusi");
         fpd.tag = "Player";
         fpd.AddComponent<Rigidbody2D>();
         var walk = fpd.AddComponent<PlayerWalk>();
-        TitleObj("FirstPersonBody", fpd).AddComponent<CircleCollider2D>().radius = 0.5f;
-        TitleObj("FirstPersonCamera", fpd).AddComponent<Camera>();
+        Obj("FirstPersonBody", fpd).AddComponent<CircleCollider2D>().radius = 0.5f;
+        Obj("FirstPersonCamera", fpd).AddComponent<Camera>();
         var fpdc = fpd.AddComponent<TitleFPDController>();
-        fpdc.noticer = TitleObj("Notice", fpd);
+        fpdc.noticer = Obj("Notice", fpd);
         fpdc.noticer.AddComponent<TextMesh>().text = "！";
         fpdc.noticer.SetActive(false);
-        fpdc.noticeSE = TitleSound(TitleObj("NoticeSE", fpd), "notice");
+        fpdc.noticeSE = Sound(Obj("NoticeSE", fpd), "notice");
         fpd.SetActive(false);
 
-        var tc = TitleObj("TitleController").AddComponent<TitleController>();
+        var tc = Obj("TitleController").AddComponent<TitleController>();
         tc.mainCamera = main;
         tc.backCamera = orbit;
         tc.uiCamera = ui;
-        tc.selectSE = TitleSound(TitleObj("SelectSE", tc.gameObject), "select");
-        tc.selectSE2 = TitleSound(TitleObj("SelectSE2", tc.gameObject), "select2");
-        tc.cancelSE = TitleSound(TitleObj("CancelSE", tc.gameObject), "cancel");
+        tc.selectSE = Sound(Obj("SelectSE", tc.gameObject), "select");
+        tc.selectSE2 = Sound(Obj("SelectSE2", tc.gameObject), "select2");
+        tc.cancelSE = Sound(Obj("CancelSE", tc.gameObject), "cancel");
         tc.dangomusiPrefabs = new List<GameObject> { Bug("Dangomusi", 1) };
         tc.rareDangomusiPrefabs = new List<GameObject> { Bug("RareDangomusi", 2) };
         tc.spawnArea = new Rect(-20, -20, 40, 40);
         tc.minDangomusiCount = 50;
         tc.maxDangomusiCount = 200;
         tc.firstPersonDangomusi = walk;
-        tc.highScoreText = TitleText("RecordHighScore", "");
-        tc.maxComboText = TitleText("RecordMaxCombo", "");
-        tc.destroyCountText = TitleText("RecordDestroyCount", "");
-        tc.deadCountText = TitleText("RecordDeadCount", "");
-        tc.maxSurviveTimeText = TitleText("RecordSurviveTime", "");
-        tc.hsSopyableLabel = TitleText("CopyLabel", "Cでハイスコアをコピー");
+        tc.highScoreText = UIText("RecordHighScore", "");
+        tc.maxComboText = UIText("RecordMaxCombo", "");
+        tc.destroyCountText = UIText("RecordDestroyCount", "");
+        tc.deadCountText = UIText("RecordDeadCount", "");
+        tc.maxSurviveTimeText = UIText("RecordSurviveTime", "");
+        tc.hsSopyableLabel = UIText("CopyLabel", "Cでハイスコアをコピー");
 
-        var logo = TitleObj("TitleLogo");
+        var logo = Obj("TitleLogo");
         logo.AddComponent<TextMesh>().text = "だんごむし";
         logo.AddComponent<MeshRenderer>();
         var layer = logo.AddComponent<SortingLayerSelector>();
@@ -124,21 +95,21 @@ public static partial class Scenes
             new RecursiveRotater.RotateData { axis = new Vector3(0, 0, 1), rotate_speed = 0.5f },
             new RecursiveRotater.RotateData { axis = new Vector3(1, 0, 0), rotate_speed = 1f },
         };
-        var icon = TitleObj("TitleDango");
+        var icon = Obj("TitleDango");
         icon.AddComponent<TextMesh>().text = "●";
         var spin = icon.AddComponent<Rotater>();
         spin.axis = new Vector3(0, 0, 1);
         spin.rotate_velocity_deg = -3;
-        TitleText("PressKey", "Space: チュートリアル　Shift: クレジット　Z: あるく").gameObject.AddComponent<RGBColorfulize>().frequency = 2;
+        UIText("PressKey", "Space: チュートリアル　Shift: クレジット　Z: あるく").gameObject.AddComponent<RGBColorfulize>().frequency = 2;
 
-        var secret = TitleObj("Secret");
+        var secret = Obj("Secret");
         secret.AddComponent<TextMesh>().text = "だんごむし参上";
         secret.SetActive(false);
-        var flash = TitleObj("SecretKey").AddComponent<GameObjectFrameValidater>();
+        var flash = Obj("SecretKey").AddComponent<GameObjectFrameValidater>();
         flash.target = secret;
         flash.trigger_key = KeyCode.V;
 
-        var bgm = TitleObj("TitleBGM").AddComponent<PlayAudioByTiming>();
+        var bgm = Obj("TitleBGM").AddComponent<PlayAudioByTiming>();
         bgm.timing = PlayAudioByTiming.Timing.Start;
         var music = bgm.GetComponent<AudioSource>();
         music.clip = AudioClip.Create("title", 44100 * 60, 1, 44100, false);
@@ -148,10 +119,10 @@ public static partial class Scenes
     /// <summary>A ScrollRect scrolled to its top, its content a Text block for each piece of the resource text.</summary>
     static void ScrollText(string name, string file)
     {
-        var scroll = TitleObj(name + "Scroll");
+        var scroll = Obj(name + "Scroll");
         scroll.AddComponent<SetScrollRectVarInitialPosition>().verticalVarPosition = 1;
         var prefab = Host.Prefab(name + "Text").AddComponent<Text>();
-        var loader = TitleObj(name + "Content", scroll).AddComponent<UITextLoader>();
+        var loader = Obj(name + "Content", scroll).AddComponent<UITextLoader>();
         loader.uiTextPrefab = prefab;
         loader.textFilePath = file;
     }
@@ -162,7 +133,7 @@ public static partial class Scenes
     static void Fade()
     {
         FadeCameraObj().AddComponent<FadeSwitch>();
-        var gc = TitleObj("GameController");
+        var gc = Obj("GameController");
         gc.tag = "GameController";
         var mask = new Texture2D(256, 256) { name = "FadeMask" };
         gc.AddComponent<FadeGUI>().maskTexture = mask;
@@ -170,16 +141,16 @@ public static partial class Scenes
         called.texture = new Texture2D(256, 256) { name = "FadeTexture" };
         called.maskTexture = mask;
         called.fadeoutTime = 2;
-        TitleObj("ScreenScale").AddComponent<ScreenScale>().maxHeight = 720;
+        Obj("ScreenScale").AddComponent<ScreenScale>().maxHeight = 720;
         var cube = Host.Prefab("Cube");
         cube.AddComponent<Rigidbody>();
         cube.AddComponent<ConstantForce>().force = new Vector3(0, -5, 0);
-        var spawner = TitleObj("Spawner");
+        var spawner = Obj("Spawner");
         spawner.transform.position = new Vector3(0, 5, 0);
         var spawn = spawner.AddComponent<InstantateObjects>();
         spawn.prefab = cube;
         spawn.interval = 0.5f;
     }
 
-    static void Test() { TitleObj("ScriptForTestCode").AddComponent<ScriptForTestCode>(); }
+    static void Test() { Obj("ScriptForTestCode").AddComponent<ScriptForTestCode>(); }
 }
