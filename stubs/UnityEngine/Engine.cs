@@ -445,8 +445,8 @@ namespace UnityEngine
         /// <summary>Keys typed before a frame take effect in it.</summary>
         internal static void BeginFrame()
         {
-            foreach (var k in pressed) if (held.Add(k)) down.Add(k);
             foreach (var k in released) if (held.Remove(k)) up.Add(k);
+            foreach (var k in pressed) if (held.Add(k)) down.Add(k);
             pressed.Clear();
             released.Clear();
         }
