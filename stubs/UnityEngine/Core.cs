@@ -200,10 +200,6 @@ namespace UnityEngine
         {
             foreach (var c in Engine.coroutines) if (c.owner == (object)this && c.methodName == methodName) c.done = true;
         }
-        public void StopAllCoroutines()
-        {
-            foreach (var c in Engine.coroutines) if (c.owner == (object)this) c.done = true;
-        }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

@@ -411,7 +411,6 @@ namespace UnityEngine
         public static void Slide(float value) { GUILayout.slider = value; }
         public static void Seed(int seed) { Random.Seed(seed); }
         public static string PlayerPrefsFile { set { PlayerPrefs.path = value; PlayerPrefs.Reset(); } }
-        public static IEnumerable<string> Labels { get { return GUILayout.labels; } }
         /// <summary>A template object, out of the frame loop, for Instantiate to copy.</summary>
         public static GameObject Prefab(string name)
         {

@@ -45,7 +45,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public GameObject gameObject { get; internal set; }
-        public Collider2D collider { get; internal set; }
     }
 
     public static class Physics2D
@@ -115,7 +114,7 @@ namespace UnityEngine
         static Collision2D MakeCollision(Collider2D other)
         {
             var body = other.attachedRigidbody;
-            return new Collision2D { collider = other, gameObject = body != null ? body.gameObject : other.gameObject };
+            return new Collision2D { gameObject = body != null ? body.gameObject : other.gameObject };
         }
 
         static void Notify(Collider2D self, string message, object arg)

@@ -14,7 +14,6 @@ namespace UnityEngine
         public Transform parent { get { return parentValue; } set { SetParent(value, true); } }
         public Transform root { get { return parentValue == null ? this : parentValue.root; } }
         public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
         public Matrix4x4 localToWorldMatrix
         {
@@ -42,8 +41,6 @@ namespace UnityEngine
         {
             get { return parentValue == null ? localScale : Vector3.Scale(parentValue.lossyScale, localScale); }
         }
-
-        public Vector3 TransformPoint(Vector3 point) { return localToWorldMatrix.MultiplyPoint3x4(point); }
 
         public void SetParent(Transform newParent) { SetParent(newParent, true); }
         public void SetParent(Transform newParent, bool worldPositionStays)
@@ -80,7 +77,6 @@ namespace UnityEngine
             }
             return current;
         }
-        public Transform Find(string name) { return FindChild(name); }
 
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
