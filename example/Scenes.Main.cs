@@ -7,6 +7,8 @@ public static partial class Scenes
 {
     // The field is 48 x 32 units around the origin; beyond its edge lie the OutOfLiveArea colliders.
     const float FieldHalfWidth = 24, FieldHalfHeight = 16;
+    // The project's layers: the edges are not touched by the beam or the lice's search areas.
+    const int EdgeLayer = 8, SensorLayer = 9;
 
     static CircleCollider2D MainCircle(GameObject go, float radius, bool trigger = false)
     {
@@ -34,6 +36,7 @@ public static partial class Scenes
         mm.warajimushi_generator = BuildWarajimusiGenerator();
         BuildItems();
         BuildEdges();
+        Physics2D.IgnoreLayerCollision(EdgeLayer, SensorLayer);
 
         // The screen's panels.
         var score = Obj("ScorePanel").AddComponent<ScorePanel>();
@@ -128,12 +131,12 @@ public static partial class Scenes
         dc.face.AddComponent<MeshRenderer>();
 
         // The beam has no Rigidbody2D of its own: its trigger belongs to the pill bug's body, so the
-        // pill bug's Destroyer (whose OnSomethingDestroyed the score comes from) gets its hits too.
+        // pill bug's Destroyer (whose OnSomethingDestroyed the score comes from) gets its hits.
         var b = Obj("DangomusiBeam", d, 0.5f, 0);
+        b.layer = SensorLayer;
         dc.beam = b.AddComponent<Beam>(); // with its MeshFilter, MeshRenderer and PolygonCollider2D
         b.GetComponent<PolygonCollider2D>().isTrigger = true;
         Sound(b, "beam", 1, true);
-        b.AddComponent<Destroyer>();
         dc.beam.range_or_fire = 5;
         dc.beam.angle_deg_of_fire = 30;
         dc.beam.time_of_deployment = 0.5f;
@@ -202,6 +205,7 @@ public static partial class Scenes
             p.AddComponent<DestroyOnOutOfLiveArea>();
 
             var area = Obj("WarajimusiSearchArea", p);
+            area.layer = SensorLayer;
             MainCircle(area, 2f, true);
             var search = area.AddComponent<WarajimusiSearchArea>();
             search.sensitive_search_ratio = 2;
@@ -287,6 +291,7 @@ public static partial class Scenes
         void Edge(string name, float x0, float y0, float x1, float y1)
         {
             var poly = Obj(name).AddComponent<PolygonCollider2D>();
+            poly.gameObject.layer = EdgeLayer;
             poly.isTrigger = true;
             poly.points = new[] { new Vector2(x0, y0), new Vector2(x1, y0), new Vector2(x1, y1), new Vector2(x0, y1) };
             poly.gameObject.AddComponent<MessageSenderToCollided>().messageName = "OutOfLiveArea";

@@ -14,6 +14,7 @@ public class CollideIdentiferByTag : MonoBehaviour {
 	}
 	void OnTriggerEnter2D(Collider2D c)
 	{
-		SendMessage (messageName, c.gameObject);
+		if (c.gameObject.tag == collideTag)
+			SendMessage (messageName, c.gameObject);
 	}
 }

@@ -226,6 +226,7 @@ public class MainTests
         var louse = Louse(4, 0);
         Run("wait 2");
         Assert.False(louse);
+        Assert.Equal(1, Count("WarajimusiDestroyEffect(Clone)"));
         Run("wait 8");
         Assert.Equal("得点:100", Text("Score"));
         Run("wait 30");
@@ -243,11 +244,15 @@ public class MainTests
     public void M8_LeavingTheField()
     {
         Begin();
-        var inside = Louse(20, 5);
+        var inside = Louse(22.5f, 5); // its search area alone reaches the edge
         var outside = Louse(25, 5);
         Run("wait 2");
         Assert.True(inside);
         Assert.False(outside);
+        Dango.transform.position = new Vector3(18, 0, 0);
+        Take("FireBeam");
+        Run("wait 30");
+        Assert.Null(Obj("GameOverPanel")); // the beam reaches past the edge, the pill bug does not
         for (int i = 0; i < 600 && Obj("GameOverPanel") == null; i++) Run("wait 1");
         Assert.InRange(Dango.transform.position.x, 23.5f, 23.6f);
         Assert.Contains("画面の外", Text("GameOverCause"));

@@ -68,7 +68,13 @@ public class TitleTests
     public void T2_CrowdWandersCurlsShedsNoticesAndIsKeptInTheField()
     {
         Game.Start("title", 3);
-        Game.Run("wait 330", "tap Z");
+        Game.Run("wait 60");
+        // Only the pill bug tagged Player is noticed, not the OuterArea trigger each bug starts in.
+        var facingCentre = Bugs().Where(b => b.transform.position.magnitude > 3).Count(b => Mathf.Abs(((b.transform.eulerAngles.z
+            - Mathf.Atan2(-b.transform.position.y, -b.transform.position.x) * Mathf.Rad2Deg) % 360 + 540) % 360 - 180) < 5);
+        Assert.True(facingCentre < Bugs().Count / 4, facingCentre + " face the centre");
+        for (int f = 0; f < 600 && !Play.Show("RoundBody").Contains("playing"); f++) Host.Step();
+        Game.Run("tap Z");
         var bugs = Bugs();
         Assert.InRange(bugs.Count, 50, 200);
         Assert.Contains(bugs, b => b.name.StartsWith("RareDangomusi"));
@@ -86,11 +92,11 @@ public class TitleTests
         Host.Step();
         Assert.Equal(0, away.transform.position.magnitude, 3);
         Host.Step(59);
-        Assert.Equal(270, bug.transform.eulerAngles.z, 0);
+        Assert.InRange(bug.transform.eulerAngles.z, 265, 275); // toward the player, who walks on
 
         var start = bugs.Select(b => b.transform.position).ToList();
         bool shook = false;
-        for (int f = 0; f < 1200 && Play.Show("Kara").Length == 0; f++)
+        for (int f = 0; f < 3000 && Play.Show("Kara").Length == 0; f++)
         {
             Host.Step();
             shook |= Bugs().Any(b => b.GetComponent<TitleDangomusi>().buruburuSE.isPlaying);

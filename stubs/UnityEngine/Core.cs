@@ -56,6 +56,7 @@ namespace UnityEngine
         internal string sceneName;
         internal bool activeSelfValue = true;
         public string tag = "Untagged";
+        public int layer;
 
         public GameObject() : this("New Game Object") { }
         public GameObject(string name)

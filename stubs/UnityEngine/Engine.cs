@@ -188,7 +188,7 @@ namespace UnityEngine
 
         static GameObject Clone(GameObject source, Dictionary<object, object> map)
         {
-            var copy = new GameObject(source.name) { tag = source.tag, activeSelfValue = source.activeSelfValue };
+            var copy = new GameObject(source.name) { tag = source.tag, layer = source.layer, activeSelfValue = source.activeSelfValue };
             map[source] = copy;
             map[source.transform] = copy.transform;
             foreach (var c in source.components)

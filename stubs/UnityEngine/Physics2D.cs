@@ -50,8 +50,16 @@ namespace UnityEngine
     public static class Physics2D
     {
         static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
+        // The layer collision matrix: pairs of layers whose colliders never meet.
+        static HashSet<(int, int)> ignored = new HashSet<(int, int)>();
 
-        internal static void Reset() { contacts.Clear(); }
+        internal static void Reset() { contacts.Clear(); ignored.Clear(); }
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore) { ignored.Add((layer1, layer2)); ignored.Add((layer2, layer1)); }
+            else { ignored.Remove((layer1, layer2)); ignored.Remove((layer2, layer1)); }
+        }
 
         sealed class Shape
         {
@@ -84,6 +92,7 @@ namespace UnityEngine
                     var b = shapes[j];
                     if (b.minY > a.maxY || a.minY > b.maxY) continue;
                     if (a.body == b.body) continue;
+                    if (ignored.Contains((a.collider.gameObject.layer, b.collider.gameObject.layer))) continue;
                     if (Overlap(a, b)) now.Add(a.collider.id < b.collider.id ? (a.collider, b.collider) : (b.collider, a.collider));
                 }
             }
