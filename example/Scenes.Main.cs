@@ -169,9 +169,9 @@ public static partial class Scenes
         dc.body_recover_rate_per_second = 0.25f;
         dc.die_condition = new DangomusiDieCondition
         {
-            max_length = 3, max_width = 3, max_height = 3, max_speed = 3,
-            min_length = 0.3f, min_width = 0.3f, min_height = 0.3f, min_speed = 0.3f,
-            hage_limit = 3, nuge_limit = 3, rotate_face_limit = 3, guyongunyon_limit = 3,
+            max_length = 2, max_width = 2, max_height = 2, max_speed = 2,
+            min_length = 0.5f, min_width = 0.5f, min_height = 0.5f, min_speed = 0.5f,
+            hage_limit = 1, nuge_limit = 1, rotate_face_limit = 1, guyongunyon_limit = 1,
             round_state_time_limit = 10, round_unround_frequency_limit = 5,
             nonround_state_time_limit = 30, direction_nochange_time_limit = 10,
             change_direction_frequency_limit = 8,
@@ -240,7 +240,11 @@ public static partial class Scenes
         return g;
     }
 
-    /// <summary>One item of each effect, on two rows away from the pill bug's first run to the east.</summary>
+    /// <summary>
+    /// One item of each effect, on two rows away from the pill bug's first run to the east, and the
+    /// ones that die_condition's limits need: a second of each counted effect, and spots of several
+    /// items taken at once that push the axes past their limits after one of the x1.5 items.
+    /// </summary>
     static void BuildItems()
     {
         var items = new (EffectItem.Effect effect, string label, float amount, ItemKind kind)[]
@@ -258,15 +262,18 @@ public static partial class Scenes
             (EffectItem.Effect.ChangeFaceAngry, "おこる", 0, ItemKind.Rare),
             (EffectItem.Effect.SeparateFace, "かおがとれる", 0, ItemKind.Rare),
         };
-        for (int i = 0; i < items.Length; i++)
+        var taken = new Dictionary<EffectItem.Effect, int>();
+        void Item(EffectItem.Effect effect, string label, float amount, ItemKind kind, float x, float y)
         {
-            var go = Obj("Item" + items[i].effect, null, -15 + 6 * (i % 6), i < 6 ? 7 : -7);
+            // A second of an effect is named as Unity names a copy: "ItemHageru (1)".
+            taken[effect] = taken.TryGetValue(effect, out var n) ? n + 1 : 0;
+            var go = Obj("Item" + effect + (taken[effect] > 0 ? " (" + taken[effect] + ")" : ""), null, x, y);
             MainCircle(go, 0.5f, true);
             go.AddComponent<MeshRenderer>();
             var item = go.AddComponent<EffectItem>();
-            item.effect = items[i].effect;
-            item.item_information = new ItemInformation { kind = items[i].kind, item_name = items[i].label, effect = items[i].amount };
-            if (items[i].kind == ItemKind.Normal)
+            item.effect = effect;
+            item.item_information = new ItemInformation { kind = kind, item_name = label, effect = amount };
+            if (kind == ItemKind.Normal)
             {
                 var spin = go.AddComponent<Rotater>();
                 spin.axis = new Vector3(0, 0, 1);
@@ -282,6 +289,24 @@ public static partial class Scenes
                 };
             }
         }
+        for (int i = 0; i < items.Length; i++)
+            Item(items[i].effect, items[i].label, items[i].amount, items[i].kind, -15 + 6 * (i % 6), i < 6 ? 7 : -7);
+
+        // Past a limit of 1: a second of each counted effect, just beyond its first.
+        Item(EffectItem.Effect.Hageru, "ハゲる", 0, ItemKind.Normal, 9, 13);
+        Item(EffectItem.Effect.Nugeru, "だっぴ", 0, ItemKind.Normal, 15, 13);
+        Item(EffectItem.Effect.Gunyogunyo, "ぐにょぐにょ", 3, ItemKind.Normal, -15, -13);
+        Item(EffectItem.Effect.RotateFace, "かおがまわる", 3, ItemKind.Normal, -9, -13);
+        // Past a limit of 2: the x1.5 of every axis and the speed on one spot, so one x1.5 item
+        // taken before passes that limit, and two pass two axes at once.
+        for (int i = 0; i < 4; i++)
+            Item(items[i].effect, items[i].label, 1.5f, ItemKind.Normal, -9, 13);
+        // Under a limit of 0.5: two of the axes on each spot. Alone a spot passes both limits at once;
+        // after the x1.5 item of one of them, only the other's.
+        Item(EffectItem.Effect.Length, "みじかくなる", 0.4f, ItemKind.Normal, -9, 2);
+        Item(EffectItem.Effect.Height, "ひくくなる", 0.4f, ItemKind.Normal, -9, 2);
+        Item(EffectItem.Effect.Width, "ほそくなる", 0.4f, ItemKind.Normal, -3, 2);
+        Item(EffectItem.Effect.Speed, "おそくなる", 0.4f, ItemKind.Normal, -3, 2);
     }
 
     /// <summary>Four triggers just beyond the field's edge: what touches them is out of the live area.</summary>

@@ -89,7 +89,7 @@ public class MainTests
         Run("wait 60");
         Assert.True(louse);
         Assert.Equal(at, Dango.transform.position);
-        Near(new Vector3(1.5f, 0.675f, 1), Dango.transform.localScale);
+        Near(new Vector3(1.75f, 0.625f, 1), Dango.transform.localScale);
         Run("up Z", "wait 2");
         Assert.NotNull(Obj("DangomusiNormalBody"));
         Assert.True(Mode.bgm.isPlaying);
