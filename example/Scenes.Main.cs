@@ -292,11 +292,9 @@ public static partial class Scenes
         for (int i = 0; i < items.Length; i++)
             Item(items[i].effect, items[i].label, items[i].amount, items[i].kind, -15 + 6 * (i % 6), i < 6 ? 7 : -7);
 
-        // Past a limit of 1: a second of each counted effect, just beyond its first.
-        Item(EffectItem.Effect.Hageru, "ハゲる", 0, ItemKind.Normal, 9, 13);
-        Item(EffectItem.Effect.Nugeru, "だっぴ", 0, ItemKind.Normal, 15, 13);
-        Item(EffectItem.Effect.Gunyogunyo, "ぐにょぐにょ", 3, ItemKind.Normal, -15, -13);
-        Item(EffectItem.Effect.RotateFace, "かおがまわる", 3, ItemKind.Normal, -9, -13);
+        // Past a limit of 1: a second of each counted effect, 6 units beyond its first.
+        for (int i = 4; i < 8; i++)
+            Item(items[i].effect, items[i].label, items[i].amount, items[i].kind, -15 + 6 * (i % 6), i < 6 ? 13 : -13);
         // Past a limit of 2: the x1.5 of every axis and the speed on one spot, so one x1.5 item
         // taken before passes that limit, and two pass two axes at once.
         for (int i = 0; i < 4; i++)
