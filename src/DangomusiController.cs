@@ -108,16 +108,19 @@ public class DangomusiController : MonoBehaviour
         is_angry_ = true;
     }
     /// <summary>
-    /// Items are refused while the beam fires. Each call adds another handler to OnBeamFinished,
-    /// and none is ever removed.
+    /// Items are refused while the beam fires. Each call adds a handler to OnBeamFinished that
+    /// removes itself when it runs.
     /// </summary>
     public void FireBeam()
     {
         GetComponent<ItemReceiver>().reject_item = true;
-        beam.OnBeamFinished += () =>
+        VoidEventHandler on_beam_finished = null;
+        on_beam_finished = () =>
         {
             GetComponent<ItemReceiver>().reject_item = false;
+            beam.OnBeamFinished -= on_beam_finished;
         };
+        beam.OnBeamFinished += on_beam_finished;
         beam.Fire();
     }
     public void SeparateFace()

@@ -12,7 +12,8 @@ public class InstantateObjects : MonoBehaviour
 
     void Awake()
     {
-        // Clones copy the inactive state, so each one gets its torque before it becomes active.
+        // Clones copy the inactive state, so each one is activated before it gets its torque: an
+        // inactive Rigidbody ignores force.
         prefab.SetActive(false);
     }
 
@@ -22,8 +23,8 @@ public class InstantateObjects : MonoBehaviour
         {
             GameObject obj = (GameObject)Instantiate(prefab, transform.position, Quaternion.identity);
             // The prefab must have a Rigidbody.
-            obj.GetComponent<Rigidbody>().AddTorque(Vector3.forward * 1000);
             obj.SetActive(true);
+            obj.GetComponent<Rigidbody>().AddTorque(Vector3.forward * 1000);
             // Each clone lives 30 s, and its ConstantForce is removed after 1 s.
             Destroy(obj, 30);
             Destroy(obj.GetComponent<ConstantForce>(), 1);

@@ -56,6 +56,7 @@ class SoundManager : MonoBehaviour {
 			foreach (var a in audios_) {
 				Destroy (a.gameObject);
 			}
+			audios_.Clear ();
 		}
 		/// <summary>
 		/// Returns the first idle clone, else clones the original under the manager, so pools only

@@ -85,9 +85,9 @@ public class TitleDangomusi : MonoBehaviour
 			yield return null;
 		}
 		
-		is_round_ = false;
 		GetComponent<Animator>().SetBool("is_round",false);
 		yield return null;
+		is_round_ = false;
 		GetComponent<FreeWalk>().enabled = true;
 		audio = transform.FindChild("NormlBody").GetComponent<AudioSource>();
 		audio.pitch = 1.0f / Mathf.Pow(transform.localScale.x, 0.5f);

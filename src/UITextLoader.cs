@@ -47,7 +47,7 @@ public class UITextLoader : MonoBehaviour
 				}
 				else
 				{
-					target_text += '\n'+buff;
+					target_text += (target_text.Length > 0 ? "\n" : "") + buff;
 				}
 				buff = string.Empty;
 			}
@@ -59,7 +59,7 @@ public class UITextLoader : MonoBehaviour
 		// Flushes the last line, which has no trailing newline to trigger the loop branch.
 		if(target_text.Length + buff.Length > 0)
 		{
-			CreateUIText(target_text + '\n' + buff);
+			CreateUIText(target_text.Length > 0 ? target_text + '\n' + buff : buff);
 		}
 	}
 	

@@ -43,8 +43,8 @@ public class WarajimushiController : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		ChangeState(State.Walk);
 		position_z = transform.position.z;
+		ChangeState(State.Walk);
 	}
 	
 	// Update is called once per frame

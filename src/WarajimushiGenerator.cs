@@ -111,13 +111,14 @@ public class WarajimushiGenerator : MonoBehaviour
     {
         double interval = CalculateGenerateInterval();
         // The last time advances by exactly one interval per spot, so a frame that spans several
-        // intervals creates several spots.
+        // intervals creates several spots. While the limit is reached it is held at the current time.
         while (Time.time - last_spawn_spot_generate_time_ > interval)
         {
             // Lice made for a spot have no parent when they are created, so only lice already
             // under this parent count toward the limit.
             if (spawned_warajimusi_parent.transform.childCount >= warajimusi_count_limit )
             {
+                last_spawn_spot_generate_time_ = Time.time;
                 break;
             }
             WarajimusiSpawnSpot spot = CreateSpawnSpot();

@@ -361,6 +361,9 @@ public class MainTests
         Assert.Equal(0, Count("WarajimusiDestroyEffect(Clone)"));
         Louse(); Run("wait 1");
         Assert.Equal(2, Count("SoundDestroy(Clone)"));
+        Mode.sound_manager.Clear();
+        Louse(); Run("wait 1");
+        Assert.Contains(Host.Objects, g => g.name == "SoundDestroy(Clone)" && g.GetComponent<AudioSource>().isPlaying);
         Take("Nugeru");
         var kara = Obj("DangomusiKara(Clone)");
         Assert.True(kara.GetComponent<AudioSource>().isPlaying);
@@ -471,18 +474,18 @@ public class MainRuleTests
     {
         MainTests.Begin(quiet: false);
         Run("down Z");
-        Dango.die_condition.round_state_time_limit = 100;
+        Dango.die_condition.round_state_time_limit = Dango.die_condition.direction_nochange_time_limit = 100;
         var gen = MainTests.Gen;
         gen.spawner_spawn_num = 1;
         gen.create_spawner_interval = 0.25;
         int Lice() => MainTests.Obj("SpawnedWarajimusis").transform.childCount;
-        int Spots(int optimal, int limit)
+        int Spots(int optimal, int limit, int frames = 150)
         {
             gen.optimal_warajimusi_count = optimal;
             gen.warajimusi_count_limit = limit;
             var seen = new HashSet<GameObject>(Host.Objects);
             int count = 0;
-            for (int i = 0; i < 150; i++)
+            for (int i = 0; i < frames; i++)
             {
                 Run("wait 1");
                 foreach (var g in Host.Objects) if (g.name == "WarajimusiSpawnSpot(Clone)" && seen.Add(g)) count++;
@@ -493,6 +496,8 @@ public class MainRuleTests
         Assert.InRange(Spots(Lice() + 30, 1000), 19, 22);
         Assert.InRange(Spots(0, 1000), 4, 6);
         Assert.InRange(Spots(0, Lice() + 10), 1, 3);
+        Assert.Equal(0, Spots(1000, Lice()));
+        Assert.InRange(Spots(1000, 2000, 1), 0, 1);
     }
 
     [Fact]

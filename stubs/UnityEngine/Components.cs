@@ -202,7 +202,7 @@ namespace UnityEngine
         public float mass = 1f;
         public Vector3 angularVelocity;
 
-        public void AddTorque(Vector3 torque) { angularVelocity += torque; }
+        public void AddTorque(Vector3 torque) { if (gameObject.activeInHierarchy) angularVelocity += torque; }
     }
 
     public class ConstantForce : Behaviour
