@@ -28,8 +28,8 @@ public class WarajimushiController : MonoBehaviour
 	}
 	State state_;
 
-	IEnumerator itrtr;
-	Transform dangimusi_transform_;
+	IEnumerator state_iterator_;
+	Transform dangomusi_transform_;
 	float position_z;
 
 	void Awake()
@@ -54,13 +54,13 @@ public class WarajimushiController : MonoBehaviour
 		{
 		case State.Idol:
 			// Each state runs its iterator one step per frame; when it ends the next state begins.
-			if(!itrtr.MoveNext())
+			if(!state_iterator_.MoveNext())
 			{
 				ChangeState(State.Walk);
 			}
 			break;
 		case State.Walk:
-			if(!itrtr.MoveNext())
+			if(!state_iterator_.MoveNext())
 			{
 				ChangeState(State.Idol);
 			}
@@ -70,14 +70,14 @@ public class WarajimushiController : MonoBehaviour
 			{
 				// Smart mode re-aims every frame directly away from the pill bug; otherwise the
 				// direction set on entering RunAway stays fixed.
-				var vec = (Vector2)(dangimusi_transform_.transform.position - transform.position);
-				// 57.29578 converts radians to degrees; adding 180 points away from the target.
-				move_dir_deg = Mathf.Atan2(vec.y, vec.x)*57.29578f + 180f;
+				var vec = (Vector2)(dangomusi_transform_.transform.position - transform.position);
+				// Adding 180 points away from the target.
+				move_dir_deg = Mathf.Atan2(vec.y, vec.x)*Mathf.Rad2Deg + 180f;
 				move_speed_ = speed;
 			}
 			break;
 		case State.Surprising:
-			if(!itrtr.MoveNext())
+			if(!state_iterator_.MoveNext())
 			{
 				ChangeState(State.RunAway);
 			}
@@ -90,7 +90,7 @@ public class WarajimushiController : MonoBehaviour
 
 	void FixedUpdate()
 	{
-		float rad = (float)move_dir_deg * 0.017453292f;
+		float rad = (float)move_dir_deg * Mathf.Deg2Rad;
 		my_rigidbody_.velocity = new Vector2(Mathf.Cos(rad), Mathf.Sin(rad)) * (float)move_speed_;
 		// Zero spin keeps the physics body facing the move direction set in
 		// AdjustTransformRotation.
@@ -99,7 +99,7 @@ public class WarajimushiController : MonoBehaviour
 
 	void OnDangomusiFind(GameObject dangomusi)
 	{
-		dangimusi_transform_ = dangomusi.transform;
+		dangomusi_transform_ = dangomusi.transform;
 		ChangeState(State.Surprising);
 	}
 
@@ -113,20 +113,20 @@ public class WarajimushiController : MonoBehaviour
 		switch(state)
 		{
 		case State.RunAway:
-			// Needs dangimusi_transform_ set, which OnDangomusiFind does before Surprising leads
+			// Needs dangomusi_transform_ set, which OnDangomusiFind does before Surprising leads
 			// here.
-			var vec = (Vector2)(dangimusi_transform_.transform.position - transform.position);
-			move_dir_deg = Mathf.Atan2(vec.y, vec.x)*57.29578f + 180f;
+			var vec = (Vector2)(dangomusi_transform_.transform.position - transform.position);
+			move_dir_deg = Mathf.Atan2(vec.y, vec.x)*Mathf.Rad2Deg + 180f;
 			move_speed_ = speed;
 			break;
 		case State.Idol:
-			itrtr = IdolState();
+			state_iterator_ = IdolState();
 			break;
 		case State.Walk:
-			itrtr = WalkState();
+			state_iterator_ = WalkState();
 			break;
 		case State.Surprising:
-			itrtr = SurpriseBehave();
+			state_iterator_ = SurpriseBehave();
 			break;
 		default:
 			break;
