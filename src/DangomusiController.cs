@@ -167,7 +167,6 @@ public class DangomusiController : MonoBehaviour
     public void Hageru()
     {
         ++hage_count_;
-        Renderer face_renderer = face.GetComponentInChildren<Renderer>();
 
         // hageのAnimationはclipが一本しかない。正直簡単なんだが、方向転換に応じて目を動かしたい。
         face.GetComponent<Animator>().SetBool("Hage", true);
@@ -469,7 +468,7 @@ public class DangomusiController : MonoBehaviour
             {
                 // The mashing limit is fixed at 16 presses per second. Counts are integers divided
                 // by float seconds; for example, 40 presses in 2.0 s gives 20, which dies.
-                if (some_button_hit_count_ / measure_time > 16)
+                if (some_button_hit_count_ / measure_time > DangomusiDieCondition.button_hit_frequency_limit)
                 {
                     main_mode_controller_.Dead(MainModeController.CauseOfDie.TooButtonPushed);
                     yield break;
