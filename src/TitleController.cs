@@ -98,7 +98,7 @@ public class TitleController : MonoBehaviour
 				backCamera.directionDeg -= hori_axis * 80f * Time.deltaTime;
 		
 				//距離を変更
-				float vert_axis = Input.GetAxis("Vertical");;
+				float vert_axis = Input.GetAxis("Vertical");
 				// Zoom changes 20 units per second; the clamp below keeps radius within 0.01 to 50
 				// so it never reaches zero or goes negative.
 				backCamera.radius -= vert_axis * 20f * Time.deltaTime;
@@ -240,11 +240,11 @@ public class TitleController : MonoBehaviour
 	{
 		// Read through PlayerPrefExtend because these values are stored as hex strings under
 		// prefixed keys, not as plain prefs.
-		highScoreText.text = PlayerPrefExtend.GetBigInteger("normal_mode_high_score", 0).ToString();
-		maxComboText.text = PlayerPrefExtend.GetULong("normal_mode_max_combo", 0).ToString();
-		destroyCountText.text = PlayerPrefs.GetInt("normal_total_destroy_count", 0).ToString()+"匹";
-		deadCountText.text = PlayerPrefs.GetInt("normal_total_dead_count", 0).ToString()+"匹";
-		maxSurviveTimeText.text = PlayerPrefs.GetFloat("normal_max_survive_time", 0f).ToString("0.0")+"秒";
+		highScoreText.text = PlayerPrefExtend.GetBigInteger(GameConstant.highScoreSaveKey, 0).ToString();
+		maxComboText.text = PlayerPrefExtend.GetULong(GameConstant.maxComboSaveKey, 0).ToString();
+		destroyCountText.text = PlayerPrefs.GetInt(GameConstant.totalDestroyCountSaveKey, 0).ToString()+"匹";
+		deadCountText.text = PlayerPrefs.GetInt(GameConstant.totalDeadDangomusiCountSaveKey, 0).ToString()+"匹";
+		maxSurviveTimeText.text = PlayerPrefs.GetFloat(GameConstant.maxSurviveTimeSaveKey, 0f).ToString("0.0")+"秒";
 	}
 	
 	IEnumerator CopyHighScoreToClipBoardProc()
@@ -255,7 +255,7 @@ public class TitleController : MonoBehaviour
 			{
 				// Rereads the stored score at press time rather than reusing the text shown at
 				// start.
-				GUIUtility.systemCopyBuffer = PlayerPrefExtend.GetBigInteger("normal_mode_high_score", 0).ToString();
+				GUIUtility.systemCopyBuffer = PlayerPrefExtend.GetBigInteger(GameConstant.highScoreSaveKey, 0).ToString();
 				hsSopyableLabel.text = "コピーしました。貼り付けたいところでCtrl+V。\nまたは右クリックメニューから貼り付けられるよ。";
 			}
 			yield return null;
