@@ -69,7 +69,7 @@ class SoundManager : MonoBehaviour {
 					return audio;
 				}
 			}
-			AudioSource ins = ((GameObject)Instantiate (original_.gameObject)).GetComponent<AudioSource> ();
+			AudioSource ins = Instantiate (original_.gameObject).GetComponent<AudioSource> ();
 			audios_.Add (ins);
 			ins.transform.SetParent (manager_.transform);
 			return ins;

@@ -134,11 +134,11 @@ public class WarajimushiGenerator : MonoBehaviour
         // A rate of 0 never picks the special prefab.
         if( UnityEngine.Random.Range(0.0f, 1.0f) < special_rate )
         {
-            warajimushi = (GameObject)Instantiate(special_warajimushi_prefab);
+            warajimushi = Instantiate(special_warajimushi_prefab);
         }
         else
         {
-            warajimushi = (GameObject)Instantiate(warajimushi_prefab);
+            warajimushi = Instantiate(warajimushi_prefab);
         }
         SetupWarajimusi(warajimushi.GetComponent<WarajimushiController>());
         return warajimushi;
@@ -175,7 +175,7 @@ public class WarajimushiGenerator : MonoBehaviour
     {
         // For example, 5 lice at magnification 2 gives (int)2.5 = 2. A result of 0 is raised to 1,
         // so a spot is never empty.
-        int num = (int)((double)spawner_spawn_num / magnification);
+        int num = (int)(spawner_spawn_num / magnification);
         if(num <= 0)
         {
             num = 1;
